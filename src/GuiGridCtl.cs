@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GuiGridCtl : MonoBehaviour
+{
+    public DropZone[] Cells;
+    public Transform CellsParent;
+    public GameObject goNext;
+    public GameObject goPrior;
+    public GameObject preItem;
+    public Text teCount;
+    private int LastCellId;
+    public int CurrPage;
+    public int CountPage;
+
+    void Start()
+    {
+        CellInit();
+    }
+
+    void CellInit()
+    {
+        Cells = CellsParent.GetComponentsInChildren<DropZone>();
+        CurrPage = 1;
+    }
+
+    public void Init(List<int> aItems, int[] aNotItems)
+    {
+        LastCellId = -1;
+
+        if (Cells.Length == 0) CellInit();
+
+        foreach (var cCell in Cells)
+        {
+            if (cCell.cAttached) cCell.cAttached.gameObject.SetActive(false);
+        }
+
+        ArtefactString cArtefactString;
+
+        for (int i = 0; i < aItems.Count; i++)
+        {
+            LastCellId++;
+            if (LastCellId >= Cells.Length) continue;
+            if (MyTools.ArrContains(aNotItems, aItems[i])) continue;
+
+            cArtefactString = GV.cArtefactMngr.GetArtStrById(aItems[i]);
+
+            GameObject goChild = null;
+            bool bCheck = false;
+            if (Cells[LastCellId].cAttached)
+            {
+                if (Cells[LastCellId].cAttached.cArtBtn.cArtefactString.ArtID == aItems[i]) bCheck = true;
+            }
+
+            if (!bCheck)
+            {
+                goChild = Instantiate(preItem);
+                goChild.SetActive(true);
+                goChild.transform.parent = Cells[LastCellId].transform;
+                goChild.transform.localPosition = Vector2.zero;
+                goChild.transform.localScale = preItem.transform.localScale;
+            }
+            else
+            {
+                goChild = Cells[LastCellId].cAttached.gameObject;
+                goChild.SetActive(true);
+            }
+
+            goChild.GetComponent<GuiBtn>().gID = cArtefactString.ArtID;
+            goChild.GetComponent<GuiBtn>().cBtnImage.sprite = GV.cArtefactMngr.GetArtSprite(cArtefactString);
+            goChild.GetComponent<GuiBtn>().cArtefactString = cArtefactString;
+
+            Cells[LastCellId].cAttached = goChild.GetComponent<Draggable>();
+            goChild.GetComponent<Draggable>().parentToReturnTo = Cells[LastCellId].transform;
+        }
+        
+
+    }
+
+    public void OnNextClick()
+    {
+    }
+    public void OnPriorClick()
+    {
+    }
+}
