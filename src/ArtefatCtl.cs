@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ArtefatCtl : MonoBehaviour
+{
+    public ArtefactString ArtStr;
+    public bool isSold;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Draggable : MonoBehaviour
+{
+    public GuiBtn cArtBtn;
+    public Transform parentToReturnTo;
+}

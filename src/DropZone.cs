@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DropZone : MonoBehaviour
+{
+    public Draggable cAttached;
+}

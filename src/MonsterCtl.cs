@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MonsterCtl : MonoBehaviour
+{
+    public RoomCtl cRoom;
+}
