@@ -13,6 +13,8 @@ public class GuiGridCtl : MonoBehaviour
     private int LastCellId;
     public int CurrPage;
     public int CountPage;
+    private List<int> aLastItems;
+    private int[] aLastNotItems;
 
     void Start()
     {
@@ -28,8 +30,15 @@ public class GuiGridCtl : MonoBehaviour
     public void Init(List<int> aItems, int[] aNotItems)
     {
         LastCellId = -1;
+        aLastItems = aItems;
+        aLastNotItems = aNotItems;
 
         if (Cells.Length == 0) CellInit();
+
+        CountPage = (aItems.Count - 1) / Cells.Length + 1;
+        teCount.text = CurrPage + "/" + CountPage;
+        goNext.SetActive(CurrPage < CountPage);
+        goPrior.SetActive(CurrPage > 1);
 
         foreach (var cCell in Cells)
         {
@@ -38,7 +47,7 @@ public class GuiGridCtl : MonoBehaviour
 
         ArtefactString cArtefactString;
 
-        for (int i = 0; i < aItems.Count; i++)
+        for (int i = (CurrPage - 1) * Cells.Length; i < aItems.Count; i++)
         {
             LastCellId++;
             if (LastCellId >= Cells.Length) continue;
@@ -80,8 +89,12 @@ public class GuiGridCtl : MonoBehaviour
 
     public void OnNextClick()
     {
+        if (CurrPage < CountPage) CurrPage++;
+        Init(aLastItems, aLastNotItems);
     }
     public void OnPriorClick()
     {
+        if (CurrPage > 1) CurrPage--;
+        Init(aLastItems, aLastNotItems);
     }
 }
