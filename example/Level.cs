@@ -97,6 +97,7 @@ public class Level
         Door = Add<WallHolderCtl>("Door", null, new Vector3(0f, 3f, 0f));
         Door.RoomWall = new RoomWall { ChildRoom = Room2, CntKey = 1 };
         Room1.Walls = new[] { Door.RoomWall };
+        Room2.Walls = new[] { new RoomWall { ChildRoom = Room1 } };
         Chest = Add<ChestCtl>("Chest", null, new Vector3(3f, -1f, 0f));
         Chest.Chest_type = tChests.one_key;
         Owl = Obj("Owl", null, null, new Vector3(-3f, -1f, 0f));
