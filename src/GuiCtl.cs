@@ -571,11 +571,11 @@ public class GuiCtl : MonoBehaviour
         GV.isLoad = false;
         if (GV.cGT == eGT.SI)
         {
-            SceneManager.LoadScene(GV.cRunSceneSSI);
+            SceneManager.LoadScene(GV.cSceneWorldsSSI);
         }
         else
         {
-            SceneManager.LoadScene(GV.cRunScene);
+            SceneManager.LoadScene(GV.cSceneWorlds);
         }
     }
 
