@@ -1,5 +1,4 @@
-// The engine's and the scene's part: builds a level's objects as its scene would (the art as blank placeholders),
-// runs frames, calls a typed line as a button would and prints what the HUD shows.
+// The engine's and the scene's part: builds a level as its scene would, runs frames and reads typed lines as clicks.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -64,6 +64,7 @@ public class GuiGridCtl : MonoBehaviour
 
             if (!bCheck)
             {
+                if (Cells[LastCellId].cAttached) Destroy(Cells[LastCellId].cAttached.gameObject);
                 goChild = Instantiate(preItem);
                 goChild.SetActive(true);
                 goChild.transform.parent = Cells[LastCellId].transform;

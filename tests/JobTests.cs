@@ -239,6 +239,7 @@ public class JobTests
         grid.OnNextClick();
         grid.OnNextClick();
         Assert.Equal("Arts/5 Arts/6 Arts/7 Arts/8 2/2 <", Shown());
+        Assert.DoesNotContain(item, Resources.FindObjectsOfTypeAll<Draggable>());
         grid.OnPriorClick();
         grid.OnPriorClick();
         Assert.Equal("- - - Arts/4 1/2 >", Shown());
@@ -257,7 +258,7 @@ public class JobTests
                 scenes += SceneManager.GetActiveScene().name + " ";
             }
         }
-        Assert.Equal("WorldsSI RunSI RunSI Worlds Run Run ", scenes);
+        Assert.Equal("WorldsSI WorldsSI RunSI Worlds Worlds Run ", scenes);
         Assert.Contains("\"CurrWorld\":1,\"CurrLevel\":1,\"MaxOpenLevel\":2", Saved("save.json"));
         GV.vSave.CurrWorld = 3;
         G.RestartLevel();

@@ -1,5 +1,4 @@
-// A stand-in for the Unity engine, not Unity: its values, time, camera, sound, cursor, application and resources,
-// holding only what the game calls.
+// A stand-in for the Unity engine, not Unity: only what the game calls.
 using System;
 using System.Collections.Generic;
 using System.IO;

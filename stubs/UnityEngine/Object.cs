@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: its objects, components and behaviours, holding only what the game calls.
+// A stand-in for the Unity engine, not Unity: only what the game calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +25,12 @@ namespace UnityEngine
             copy.transform.parent = null;
             copy.name = original.name + "(Clone)";
             return copy;
+        }
+
+        public static void Destroy(GameObject g)
+        {
+            GameObject.all.Remove(g);
+            g.transform.parent = null;
         }
 
         static GameObject Copy(GameObject g, Dictionary<Object, Object> map)
