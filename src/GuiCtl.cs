@@ -107,13 +107,13 @@ public class GuiCtl : MonoBehaviour
         oJoysticks.SetActive(true);
         cLvlCaption.text = "Lvl " + GV.vSave.CurrWorld.ToString() + "." + GV.vSave.CurrLevel.ToString();
 
-        GuiBody.SetActive(GV.vSave.CurrWorld == 1 ? false : true);
+        GuiBody.SetActive(GV.vSave.CurrWorld != 1);
     }
 
     void CheckMapState()
     {
-        if (obMiniMap != null) obMiniMap.SetActive((GV.vSave.MapState == 0) ? true : false);
-        if (obMaxiMap != null) obMaxiMap.SetActive((GV.vSave.MapState == 1) ? true : false);
+        if (obMiniMap != null) obMiniMap.SetActive(GV.vSave.MapState == 0);
+        if (obMaxiMap != null) obMaxiMap.SetActive(GV.vSave.MapState == 1);
     }
 
     public void ShowTransition()
@@ -383,7 +383,7 @@ public class GuiCtl : MonoBehaviour
                     {
                         if (GV.cGuiCtl.SkillsIcons[0].cArtefactString.ArtActiveSkillMana != 0)
                         {
-                            GV.cGuiCtl.GuiMpQ.fillAmount = (float)GV.MyHero.HeroProps.MP / (float)GV.cGuiCtl.SkillsIcons[0].cArtefactString.ArtActiveSkillMana;
+                            GV.cGuiCtl.GuiMpQ.fillAmount = (float)GV.MyHero.HeroProps.MP / GV.cGuiCtl.SkillsIcons[0].cArtefactString.ArtActiveSkillMana;
                         }
                     }
                 }
@@ -393,7 +393,7 @@ public class GuiCtl : MonoBehaviour
                     {
                         if (GV.cGuiCtl.SkillsIcons[1].cArtefactString.ArtActiveSkillMana != 0)
                         {
-                            GV.cGuiCtl.GuiMpE.fillAmount = (float)GV.MyHero.HeroProps.MP / (float)GV.cGuiCtl.SkillsIcons[1].cArtefactString.ArtActiveSkillMana;
+                            GV.cGuiCtl.GuiMpE.fillAmount = (float)GV.MyHero.HeroProps.MP / GV.cGuiCtl.SkillsIcons[1].cArtefactString.ArtActiveSkillMana;
                         }
                     }
                 }
@@ -598,7 +598,7 @@ public class GuiCtl : MonoBehaviour
             if (hp.cRoom == GV.cDungeon.CurrentRoom)
             {
                 HP_ctl curHp = hp.GetComponent<HP_ctl>();
-                curHp.ChangeHP((int)(curHp.maxHP), false, eSkill.None, eDamageType.none);
+                curHp.ChangeHP((int)curHp.maxHP, false, eSkill.None, eDamageType.none);
             }
         }
     }
