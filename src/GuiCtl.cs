@@ -592,12 +592,12 @@ public class GuiCtl : MonoBehaviour
 
     public void KillAllEnemies()
     {
-        MonsterCtl[] hps = Resources.FindObjectsOfTypeAll<MonsterCtl>();
-        foreach (MonsterCtl hp in hps)
+        MonsterCtl[] aMonsters = Resources.FindObjectsOfTypeAll<MonsterCtl>();
+        foreach (MonsterCtl cMonster in aMonsters)
         {
-            if (hp.cRoom == GV.cDungeon.CurrentRoom)
+            if (cMonster.cRoom == GV.cDungeon.CurrentRoom)
             {
-                HP_ctl curHp = hp.GetComponent<HP_ctl>();
+                HP_ctl curHp = cMonster.GetComponent<HP_ctl>();
                 curHp.ChangeHP((int)curHp.maxHP, false, eSkill.None, eDamageType.none);
             }
         }
