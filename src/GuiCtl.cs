@@ -137,13 +137,13 @@ public class GuiCtl : MonoBehaviour
         CheckMapState();
     }
 
-    public void DoInfo(string InfoName, Sprite InfoImage, Sprite InfoBgImage, AudioClip InfoAudioClip, float fDalay = 6f, bool bCenter = false, string InfoCaption = "")
+    public void DoInfo(string InfoName, Sprite InfoImage, Sprite InfoBgImage, AudioClip InfoAudioClip, float fDelay = 6f, bool bCenter = false, string InfoCaption = "")
     {
         if (cInfoText == null) return;
-        StartCoroutine(ShowInfo(InfoName, InfoImage, InfoBgImage, InfoAudioClip, fDalay, bCenter, InfoCaption));
+        StartCoroutine(ShowInfo(InfoName, InfoImage, InfoBgImage, InfoAudioClip, fDelay, bCenter, InfoCaption));
     }
 
-    IEnumerator ShowInfo(string InfoName, Sprite InfoImage, Sprite InfoBgImage, AudioClip InfoAudioClip, float fDalay = 6f, bool bCenter = false, string InfoCaption = "")
+    IEnumerator ShowInfo(string InfoName, Sprite InfoImage, Sprite InfoBgImage, AudioClip InfoAudioClip, float fDelay = 6f, bool bCenter = false, string InfoCaption = "")
     {
         while (cInfoText.transform.parent.gameObject.activeSelf)
         {
@@ -172,7 +172,7 @@ public class GuiCtl : MonoBehaviour
 
         cInfoAudioCtl.PlayStart(-0.2f);
 
-        yield return new WaitForSeconds(fDalay);
+        yield return new WaitForSeconds(fDelay);
         
         cInfoText.transform.parent.gameObject.SetActive(false);
     }
