@@ -56,13 +56,13 @@ public class GuiGridCtl : MonoBehaviour
             cArtefactString = GV.cArtefactMngr.GetArtStrById(aItems[i]);
 
             GameObject goChild = null;
-            bool bCheck = false;
+            bool bSameItem = false;
             if (Cells[LastCellId].cAttached)
             {
-                if (Cells[LastCellId].cAttached.cArtBtn.cArtefactString.ArtID == aItems[i]) bCheck = true;
+                if (Cells[LastCellId].cAttached.cArtBtn.cArtefactString.ArtID == aItems[i]) bSameItem = true;
             }
 
-            if (!bCheck)
+            if (!bSameItem)
             {
                 if (Cells[LastCellId].cAttached) Destroy(Cells[LastCellId].cAttached.gameObject);
                 goChild = Instantiate(preItem);
